@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MainCharacterControl : MonoBehaviour
+{
+	public enum State
+	{
+		Walk,
+		Climb
+	}
+
+	public State state = State.Walk;
+
+	public State GetState ()
+	{
+		return state;
+	}
+}
