@@ -137,7 +137,8 @@ namespace UnityEngine
 	// The host's part: what Unity does for a scene, called by the example and the tests.
 	public static class Engine
 	{
-		internal static List<GameObject> scene = new List<GameObject> ();
+		// The objects in the scene, for the host to look at.
+		public static List<GameObject> scene = new List<GameObject> ();
 		internal static Dictionary<GameObject, float> destroys = new Dictionary<GameObject, float> ();
 		static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour> ();
 
