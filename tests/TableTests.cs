@@ -38,4 +38,15 @@ public class TableTests
 	{
 		Assert.Throws<ArgumentException> (() => new Dialog ().LoadFromString (DialogTable + "\na\tAnn\tline\t\t\t"));
 	}
+
+	[Fact]
+	public void LocalizationGivesLinesByKeyAndLanguageAndInOrder ()
+	{
+		Localization localization = new Localization ();
+		localization.LoadFromString ("key\ten\tfr\nhello\tHello\tBonjour\nbye\tBye\tSalut");
+		Assert.Equal ("Salut", localization.GetLine ("bye", 1));
+		Assert.Equal ("Hello", localization.GetNextLine (0));
+		Assert.Equal ("Salut", localization.GetNextLine (1));
+		Assert.Throws<ArgumentOutOfRangeException> (() => localization.GetNextLine (0));
+	}
 }
