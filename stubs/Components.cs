@@ -16,7 +16,7 @@ namespace UnityEngine
 		public float time;
 		internal bool playing;
 
-		public float normalizedTime { get => time / length; set => time = value * length; }
+		public float normalizedTime => time / length;
 	}
 
 	public class Animation : Component

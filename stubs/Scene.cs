@@ -111,7 +111,7 @@ namespace UnityEngine
 		internal List<Transform> children = new List<Transform> ();
 		Transform parentTransform;
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler (value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
@@ -148,8 +148,9 @@ namespace UnityEngine
 			Time.time += deltaTime;
 			List<Component> components = scene.SelectMany (g => g.components).ToList ();
 			List<MonoBehaviour> behaviours = components.OfType<MonoBehaviour> ().ToList ();
-			foreach (MonoBehaviour b in behaviours.Where (started.Add))
-				Call (b, "Start");
+			foreach (MonoBehaviour b in behaviours)
+				if (started.Add (b))
+					Call (b, "Start");
 			foreach (string message in new [] { "FixedUpdate", "Update", "LateUpdate", "OnRenderImage" })
 				foreach (MonoBehaviour b in behaviours.Where (b => scene.Contains (b.gameObject)))
 					Call (b, message);
