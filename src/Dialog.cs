@@ -15,10 +15,14 @@ public class Dialog
 	public void LoadFromString (string dialogString)
 	{
 		List<string> split = new List<string> (dialogString.Split ('\n'));
+		dialog.Clear ();
 		
 		split.RemoveAt (0);
 		
 		foreach (string s in split) {
+			// Empty rows, such as the one after a trailing newline, hold no line.
+			if (s.Length == 0)
+				continue;
 			string[] l = s.Split ('\t');
 			string key = l [0];
 			

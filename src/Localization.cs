@@ -15,10 +15,13 @@ public class Localization
 	public void LoadFromString (string dialogString)
 	{
 		List<string> split = new List<string> (dialogString.Split ('\n'));
+		localization.Clear ();
 		
 		split.RemoveAt (0);
 		
 		foreach (string s in split) {
+			if (s.Length == 0)
+				continue;
 			string[] l = s.Split ('\t');
 			string key = l [0];
 			

@@ -7,6 +7,8 @@ public class OrbitCameraControl : MonoBehaviour
 	private void Start ()
 	{
 		controlManager = GameObject.FindGameObjectWithTag ("ControlManager").GetComponent<ControlManager> ();
+		// The occlusion ray does not stop on the player.
+		player = GameObject.FindGameObjectWithTag ("Player");
 		// The target must be assigned in the inspector; Start reads it before anything else.
 		x = target.rotation.eulerAngles.y;
 		y = 0;

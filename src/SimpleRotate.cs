@@ -10,12 +10,11 @@ public class SimpleRotate : MonoBehaviour {
 		ry = Random.Range(0f, 360f);
 		Quaternion qt = transform.rotation;
 		// The result is discarded, so the start angle affects only the value ry begins from.
-		Quaternion.Euler(qt.x, ry, transform.rotation.z);
+		Quaternion.Euler(qt.eulerAngles.x, ry, transform.rotation.eulerAngles.z);
 	}
 
 	void Update () {
 		ry += speed * Time.deltaTime;
-		// Quaternion x and z are passed as if they were Euler angles.
-		transform.rotation = Quaternion.Euler (transform.rotation.x, ry, transform.rotation.z);
+		transform.rotation = Quaternion.Euler (transform.rotation.eulerAngles.x, ry, transform.rotation.eulerAngles.z);
 	}
 }

@@ -404,14 +404,17 @@ public class SceneTests
 	}
 
 	[Fact]
-	public void SimpleRotateTurnsAboutYAtItsSpeed ()
+	public void SimpleRotateTurnsAboutYAtItsSpeedAndKeepsItsTilt ()
 	{
 		SimpleRotate rotate = Make ("rotor").AddComponent<SimpleRotate> ();
+		rotate.transform.rotation = Quaternion.Euler (30, 0, 20);
 		rotate.speed = 10;
 		Engine.Frame (0.02f);
 		float yaw = rotate.transform.eulerAngles.y;
 		Play (1);
 		Assert.Equal ((yaw + 10) % 360, rotate.transform.eulerAngles.y, 0.01f);
+		Assert.Equal (30, rotate.transform.eulerAngles.x, 0.01f);
+		Assert.Equal (20, rotate.transform.eulerAngles.z, 0.01f);
 	}
 
 	[Fact]

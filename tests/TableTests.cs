@@ -16,7 +16,8 @@ public class TableTests
 	public void DialogWalksItsTable ()
 	{
 		Dialog dialog = new Dialog ();
-		dialog.LoadFromString (DialogTable);
+		// A trailing newline adds no row.
+		dialog.LoadFromString (DialogTable + "\n");
 
 		Assert.Equal (new List<string> { "Bob", "Ann" }, dialog.GetAllCharacterKeys ());
 		Assert.Equal ("a", dialog.GetCurrentKey ());
