@@ -53,15 +53,15 @@ public class KoiControl : MonoBehaviour
 	
 	private void AnimationControl ()
 	{
-		float oldChance = 10;
-		float newChance = 5;
+		float newJumpChance = 10;
+		float newMoveChance = 5;
 		
 		float rand = Random.Range (0, 1f);
 		
 		// Jumps are rolled per frame at deltaTime/10, about once per ten seconds. Fire1 forces a
 		// jump. The same roll drives the retarget check at deltaTime/5, so every jump roll also
 		// retargets.
-		if (Input.GetButton ("Fire1") || rand < Time.deltaTime / oldChance) {
+		if (Input.GetButton ("Fire1") || rand < Time.deltaTime / newJumpChance) {
 			if (!anim.IsPlaying ("koi_001_jump_1_80")) {
 				speed = Random.Range (3.0f, 4.0f);
 				vSpeed = Random.Range (3.0f, 6.0f);
@@ -80,7 +80,7 @@ public class KoiControl : MonoBehaviour
 				jumpRollSpeed = Random.Range (-180f, 180f);
 			}
 		}
-		if (rand < Time.deltaTime / newChance) {
+		if (rand < Time.deltaTime / newMoveChance) {
 			targetOffset = new Vector3 (Random.Range (-radius, radius), 0, Random.Range (-radius, radius));
 		}
 	}
@@ -89,26 +89,26 @@ public class KoiControl : MonoBehaviour
 	{
 		float turnSpeed = 90.0f;
 		
-		float verticalMove;
+		float horizontalMove;
 		
 		Vector3 target = targetTransform.position + targetOffset;
 	
 		target.y = transform.position.y;
 
-		Vector3 negDistance = target - transform.position;
-		negDistance.Normalize ();
+		Vector3 targetDirection = target - transform.position;
+		targetDirection.Normalize ();
 		
 		// Turns left when the target is to the left or nearly straight behind, so the fish never
 		// stalls facing away. The band of plus or minus 0.05 holds a straight course.
-		if (Vector3.Dot (transform.right, negDistance) < -0.05f || Vector3.Dot (transform.forward, negDistance) < -0.9f) {
-			verticalMove = -1;
-		} else if (Vector3.Dot (transform.right, negDistance) > 0.05f) {
-			verticalMove = 1;
+		if (Vector3.Dot (transform.right, targetDirection) < -0.05f || Vector3.Dot (transform.forward, targetDirection) < -0.9f) {
+			horizontalMove = -1;
+		} else if (Vector3.Dot (transform.right, targetDirection) > 0.05f) {
+			horizontalMove = 1;
 		} else {
-			verticalMove = 0;
+			horizontalMove = 0;
 		}
 		
-		verticalMove = Mathf.Clamp (verticalMove, -1, 1);
+		horizontalMove = Mathf.Clamp (horizontalMove, -1, 1);
 		
 		float newY = y0;
 		
@@ -151,7 +151,7 @@ public class KoiControl : MonoBehaviour
 		} else {
 			// Yaw changes only while swimming, never mid-jump.
 			jumpStage = 0;
-			angles.y += verticalMove * Time.deltaTime * turnSpeed;
+			angles.y += horizontalMove * Time.deltaTime * turnSpeed;
 			if (angles.y > 360)
 				angles.y -= 360;
 			if (angles.y < -360)

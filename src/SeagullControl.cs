@@ -122,7 +122,7 @@ public class SeagullControl : MonoBehaviour
 		float turnSpeed = 90.0f;
 		
 		float verticalMove;
-		float horizonalMove;
+		float horizontalMove;
 		
 		Vector3 target = targetTransform.position + targetOffset;
 		
@@ -130,8 +130,8 @@ public class SeagullControl : MonoBehaviour
 		if (target.y < 1) {
 			target.y = 1;
 		}
-		Vector3 negDistance = target - transform.position;
-		negDistance.Normalize ();
+		Vector3 targetDirection = target - transform.position;
+		targetDirection.Normalize ();
 
 
 		
@@ -144,16 +144,16 @@ public class SeagullControl : MonoBehaviour
 			verticalMove = 0;
 		}
 
-		if (Vector3.Dot (transform.right, negDistance) < -0.05f || Vector3.Dot (transform.forward, negDistance) < -0.9f) {
-			horizonalMove = -1;
-		} else if (Vector3.Dot (transform.right, negDistance) > 0.05f) {
-			horizonalMove = 1;
+		if (Vector3.Dot (transform.right, targetDirection) < -0.05f || Vector3.Dot (transform.forward, targetDirection) < -0.9f) {
+			horizontalMove = -1;
+		} else if (Vector3.Dot (transform.right, targetDirection) > 0.05f) {
+			horizontalMove = 1;
 		} else {
-			horizonalMove = 0;
+			horizontalMove = 0;
 		}
 		
 		verticalMove = Mathf.Clamp (verticalMove, -1, 1);
-		horizonalMove = Mathf.Clamp (horizonalMove, -1, 1);
+		horizontalMove = Mathf.Clamp (horizontalMove, -1, 1);
 		
 		
 		
@@ -164,9 +164,9 @@ public class SeagullControl : MonoBehaviour
 		} else {
 			angles.x *= 0.92f;
 		}
-		if (horizonalMove != 0) {
+		if (horizontalMove != 0) {
 			// Bank uses the opposite sign to the turn.
-			angles.z -= horizonalMove * turnSpeed * Time.deltaTime;
+			angles.z -= horizontalMove * turnSpeed * Time.deltaTime;
 		} else {
 			angles.z *= 0.92f;
 		}
@@ -175,7 +175,7 @@ public class SeagullControl : MonoBehaviour
 		angles.x = Mathf.Clamp (angles.x, -40, 40);
 		angles.z = Mathf.Clamp (angles.z, -30, 30);
 		
-		angles.y += horizonalMove * Time.deltaTime * turnSpeed;
+		angles.y += horizontalMove * Time.deltaTime * turnSpeed;
 		if (angles.y > 360)
 			angles.y -= 360;
 		if (angles.y < -360)
