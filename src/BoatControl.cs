@@ -35,10 +35,10 @@ public class BoatControl : MonoBehaviour
 			speedGoal = fastSpeed;
 		}
 		
-		Vector3 newEulerAngles = camera.transform.forward;
+		Vector3 heading = camera.transform.forward;
 		// The camera's y component is dropped so camera pitch never tilts the boat.
-		newEulerAngles = new Vector3 (newEulerAngles.x, 0, camera.transform.forward.z);
-		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (newEulerAngles), 0.1f);
+		heading = new Vector3 (heading.x, 0, camera.transform.forward.z);
+		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (heading), 0.1f);
 		
 		Vector3 forward = transform.forward;
 		forward = new Vector3 (forward.x, 0, transform.forward.z);

@@ -16,14 +16,14 @@ public class FreeCameraControl : MonoBehaviour
 		//Vertical Movement
 		transform.position += Input.GetAxis("Vertical") * transform.forward * Time.deltaTime * speed;
 
-		Vector3 playerAngles = transform.rotation.eulerAngles;
+		Vector3 cameraAngles = transform.rotation.eulerAngles;
 		
 		float mouseX = Input.GetAxis("Mouse X") * mouseSpeed;
 		float mouseY = -Input.GetAxis("Mouse Y") * mouseSpeed;
 		
 		// Mouse Y is negated so pushing the mouse up pitches the view up. Roll is always zero, so
 		// the horizon never tilts.
-		Quaternion newRotation = Quaternion.Euler(playerAngles.x + mouseY, playerAngles.y + mouseX, 0);
+		Quaternion newRotation = Quaternion.Euler(cameraAngles.x + mouseY, cameraAngles.y + mouseX, 0);
 		
 		transform.rotation = newRotation;
 	}

@@ -12,9 +12,9 @@ public class Localization
 	/// The header row is skipped. The first column is the key, and each later column is one
 	/// language, with index 0 as the second column.
 	/// </summary>
-	public void LoadFromString (string dialogString)
+	public void LoadFromString (string localizationString)
 	{
-		List<string> split = new List<string> (dialogString.Split ('\n'));
+		List<string> split = new List<string> (localizationString.Split ('\n'));
 		localization.Clear ();
 		
 		split.RemoveAt (0);
