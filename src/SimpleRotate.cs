@@ -8,9 +8,8 @@ public class SimpleRotate : MonoBehaviour {
 
 	void Start () {
 		ry = Random.Range(0f, 360f);
-		Quaternion qt = transform.rotation;
 		// The result is discarded, so the start angle affects only the value ry begins from.
-		Quaternion.Euler(qt.eulerAngles.x, ry, transform.rotation.eulerAngles.z);
+		Quaternion.Euler(transform.rotation.eulerAngles.x, ry, transform.rotation.eulerAngles.z);
 	}
 
 	void Update () {

@@ -40,8 +40,7 @@ public class SplashControl : MonoBehaviour {
 		// Parabola in normalised time that is 0 at 0 and 1 and peaks at maxHeight at 0.5.
 		float h = -tSinceStart * (tSinceStart-1.0f) / 0.25f * maxHeight;
 		float w = tSinceStart * maxHeight * 0.75f + 0.1f;
-		Vector3 vs = new Vector3(w, h, 1.0f);
-		transform.localScale = vs;
+		transform.localScale = new Vector3(w, h, 1.0f);
 		transform.position += transform.forward * speed * Time.deltaTime;
 	}
 }

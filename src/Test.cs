@@ -14,7 +14,7 @@ public class Test : MonoBehaviour {
 
 			// Matches the part before the first underscore, e.g. "Plane_2".
 			if(temp[0] == "Plane"){
-				GameObject go = (GameObject) Instantiate(Resources.Load("Prefabs/sol1"),child.position,child.rotation);
+				Instantiate(Resources.Load("Prefabs/sol1"),child.position,child.rotation);
 				// Destroy waits until frame end, so the loop still sees every child.
 				Destroy(child.gameObject);
 			}
