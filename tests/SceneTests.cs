@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Each job's script put on objects in a scene and played frame by frame, as the engine would.
+// Each script put on objects in a scene and played frame by frame, as the engine would.
 public class SceneTests
 {
 	public SceneTests ()
